@@ -36,8 +36,6 @@ using System.Html.Media.Graphics;
 using System.Html.Media.SharedGraphics;
 using System.Html.TextTrack;
 using System.Html.Time;
-using System.Script;
-using System.Script.Serialization.Json;
 using Script.Media;
 using System.Html.Media;
 using PnxToolBox;
