@@ -148,8 +148,6 @@ button:hover {
                 return (bool)System.Script.Literal("jQuery.ui");
             });
 
-            // This flag flips on every body click, not only on shift-clicks, so a plain click
-            // changes which rainbow the next shift-click draws.
             bool pony = true;
             jQuery.FromObject(Document.Body).Click((jQueryEvent e) =>
             {
@@ -158,8 +156,6 @@ button:hover {
                     ClearCanvas();
                     if (pony)
                     {
-                        // Write redraws the cartoon rainbow on each fitting pass, so the spectral
-                        // rainbow drawn here is painted over as soon as the deferred pass runs.
                         DrawTrueRainbow();
                     }
                     else
@@ -167,8 +163,8 @@ button:hover {
                         DrawPonyRainbow();
                     }
                     Write(TestLines);
+                    pony = !pony;
                 }
-                pony = !pony;
             });
 
             return this;
@@ -218,11 +214,11 @@ button:hover {
             int charCount = 0;
             bool someLeft = false;
 
-            // Each attempt clears the canvas and redraws the rainbow first, because text from the
-            // previous, larger attempt would otherwise stay on the canvas.
+            // Each attempt clears the text canvas first, because text from the previous, larger
+            // attempt would otherwise stay on it; the rainbow the caller drew stays.
             var tryOne = new Action( () =>
             {
-                Main.TheRampage.ClearCanvas().DrawPonyRainbow();
+                Main.TheRampage.Ctx2.clearRect(0, 0, Width, Height);
 
                 charCount = 0;
                 foreach (var line in lines)
@@ -283,7 +279,7 @@ button:hover {
                         ato.line += 1;
                         // More than six arcs means the band cannot hold the text, which forces
                         // another pass with a smaller font.
-                        if (ato.line > 6) someLeft = true; // truncated line
+                        if (ato.line >= 6) someLeft = true; // truncated line
                     }
                     while (ato.line < 6);
                 }
@@ -354,9 +350,7 @@ button:hover {
                 // The hue grows with the square of position, so bands crowd toward violet; at em =
                 // 3/7 the hue is floor(360*9/49) = 66.
                 var deg = (int)Math.Floor((double)(360 * em * em));
-                // The cast to int applies before the multiply, so Math.Sin of values below 1
-                // truncates to 0, and every inner stop comes out transparent.
-                var pc = (int)(Math.Sin(Math.PI * em)) * 1.5;
+                var pc = (Math.Sin(Math.PI * em)) * 1.5;
                 // Offsetting by 0.001 keeps the first stop, at em 0, from sitting on the white
                 // stop at 0.
                 g.addColorStop(em + 0.001, hsla(deg, 100, 50, pc));
@@ -439,7 +433,7 @@ button:hover {
                 g.addColorStop(1, @"transparent");
                 rc.shadowBlur = Blur;
                 rc.fillStyle = g;
-                rc.arc(Cx, Cy, InnerRadius-Blur, Trig.ToRadians(180), Trig.ToRadians(-60));
+                rc.arc(Cx, Cy, InnerRadius-Blur, Trig.ToRadians(180), Trig.ToRadians(0));
                 rc.fill();
 
                 // Clipping to the last arc and then clearing the top half removes the rainbow's
