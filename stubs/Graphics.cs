@@ -36,11 +36,7 @@ namespace System.Html.Media.Graphics
         public double lineWidth { set { Assign(value); } }
         public string textBaseline { set { Assign(value); } }
 
-        public string font
-        {
-            get { return currentFont; }
-            set { Assign(currentFont = value); }
-        }
+        public string font { set { Assign(currentFont = value); } }
 
         public void save() { savedFonts.Push(currentFont); Call("save"); }
         public void restore() { if (savedFonts.Count > 0) currentFont = savedFonts.Pop(); Call("restore"); }
