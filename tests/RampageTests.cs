@@ -96,6 +96,8 @@ public class RampageTests : IClassFixture<LoadedPage>
         Console.SetOut(output);
         Show(line + "\n" + line);
         Assert.StartsWith("Total chars 1898, font-size 15", output.ToString());
+        // At the smallest font a line after the overflow stays off the band's six arcs too.
+        Assert.Equal(6, Regex.Matches(Show(line + "\n" + line + "\nHello"), @"arc\(480, 480, (\d+)").Select(m => m.Groups[1].Value).Distinct().Count());
     }
 
     [Fact]

@@ -263,7 +263,7 @@ button:hover {
                     // Each source line is prefixed with its 1-based number, so the third line is
                     // drawn starting with "3".
                     ato.prefix = ++i + "";
-                    do
+                    while (ato.line < 6)
                     {
                         var list = spl.Extract(loc);
                         // DrawTextAlongArc returns the number of words it placed, and loc advances
@@ -281,7 +281,6 @@ button:hover {
                         // another pass with a smaller font.
                         if (ato.line >= 6) someLeft = true; // truncated line
                     }
-                    while (ato.line < 6);
                 }
 
                 Inform.Debug("Total chars {0}, font-size {1}", charCount, fontSize);
