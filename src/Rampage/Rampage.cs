@@ -257,7 +257,7 @@ button:hover {
                     // two spaces to set it apart from the next numbered line.
                     var text = line + (!c ? ".  " : "  ");
 
-                    var spl = (List<string>)(object)text.Trim().Split(" ");
+                    var spl = text.Trim().Split(" ");
                     var max = spl.Count;
                     var loc = 0;
                     // Each source line is prefixed with its 1-based number, so the third line is
@@ -332,13 +332,13 @@ button:hover {
             int width = MainWidth;
             // The spectral rainbow fills only the top half of the canvas; its centre is at the
             // bottom middle of that half.
-            int height = (int)((double)width * 1 / 2);
+            int height = width / 2;
             c.clearRect(0, 0, width, height);
             var hsla = new Func<double, double, double, double, string>((h, s, l, a) => "hsla(" + h + "," + s + "%," + l + "%," + a + ")");
-            var x= (int)width / 2;
-            var y = (int)height;
-            var r1 = (int)(Radius) - Blur;
-            var r0 = (int)(InnerRadius) - Blur;
+            var x = width / 2;
+            var y = height;
+            var r1 = Radius - Blur;
+            var r0 = InnerRadius - Blur;
             var g = c.createRadialGradient(x, y, r1, x, y, r0);
             var n = 7;
 
@@ -348,8 +348,8 @@ button:hover {
                 var em = i / n;
                 // The hue grows with the square of position, so bands crowd toward violet; at em =
                 // 3/7 the hue is floor(360*9/49) = 66.
-                var deg = (int)Math.Floor((double)(360 * em * em));
-                var pc = (Math.Sin(Math.PI * em)) * 1.5;
+                var deg = (int)Math.Floor(360 * em * em);
+                var pc = Math.Sin(Math.PI * em) * 1.5;
                 // Offsetting by 0.001 keeps the first stop, at em 0, from sitting on the white
                 // stop at 0.
                 g.addColorStop(em + 0.001, hsla(deg, 100, 50, pc));
