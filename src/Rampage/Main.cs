@@ -47,7 +47,7 @@ namespace Rampage
     public static class Main
     {
         /// <summary>
-        /// Rampage.Write and RampageInput reach the live instance through this field.
+        /// RampageInput reaches the live instance through this field.
         /// </summary>
         public static Rampage TheRampage;
 

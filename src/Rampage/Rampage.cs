@@ -218,7 +218,7 @@ button:hover {
             // attempt would otherwise stay on it; the rainbow the caller drew stays.
             var tryOne = new Action( () =>
             {
-                Main.TheRampage.Ctx2.clearRect(0, 0, Width, Height);
+                Ctx2.clearRect(0, 0, Width, Height);
 
                 charCount = 0;
                 foreach (var line in lines)
@@ -236,12 +236,11 @@ button:hover {
 
                 someLeft = false;
 
-                var R = this;
                 // The first arc sits one blur width and one font height inside the rainbow's outer
                 // edge so the glyphs stay inside the painted band.
-                int radius = R.Radius - R.Blur - fontSize;
+                int radius = Radius - Blur - fontSize;
                 TextArcOptions ato = new TextArcOptions(
-                    "cx", R.Cx, "cy", R.Cy, "radius", radius, "angle", 180,
+                    "cx", Cx, "cy", Cy, "radius", radius, "angle", 180,
                     "fontFamily", @"Georgia", "fontSize", fontSize,
                     "lineHeight", lineHeight, "textColor", @"white", "backColor", @"rgba(0,0,0,.75)",
                     "shadowColor", "black", "pad", 0.5
@@ -268,7 +267,7 @@ button:hover {
                         var list = spl.Extract(loc);
                         // DrawTextAlongArc returns the number of words it placed, and loc advances
                         // by that count; the next arc starts at the first word left over.
-                        loc += CanvasText.DrawTextAlongArc(list, R.Ctx2, ato);
+                        loc += CanvasText.DrawTextAlongArc(list, Ctx2, ato);
 
                         if (loc >= max)
                             break;
