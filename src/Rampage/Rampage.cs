@@ -251,10 +251,10 @@ button:hover {
                 {
                     // Line.Length - 1 is -1 for an empty line, so an empty entry reaches CharAt
                     // with a negative index.
-                    var c = ".!?:;".IndexOf(line.CharAt(line.Length - 1)) >= 0;
+                    var endsInPunctuation = ".!?:;".IndexOf(line.CharAt(line.Length - 1)) >= 0;
                     // Lines that lack closing punctuation get a period, and each line ends with
                     // two spaces to set it apart from the next numbered line.
-                    var text = line + (!c ? ".  " : "  ");
+                    var text = line + (!endsInPunctuation ? ".  " : "  ");
 
                     var spl = text.Trim().Split(" ");
                     var max = spl.Count;
@@ -391,7 +391,7 @@ button:hover {
             { // Draw rainbow
                 Ctx rc = Ctx1;
 
-                double b = Radius - Blur;
+                double stripeRadius = Radius - Blur;
                 rc.shadowOffsetX = 0;
                 rc.shadowOffsetY = -3;
 
@@ -416,12 +416,12 @@ button:hover {
                     rc.shadowColor = color;
                     // Each stripe is a filled half-disc, and each smaller one paints over the
                     // last, leaving a visible ring of each color.
-                    rc.arc(Cx, Cy, b, Trig.ToRadians(180), Trig.ToRadians(0));
+                    rc.arc(Cx, Cy, stripeRadius, Trig.ToRadians(180), Trig.ToRadians(0));
                     rc.fill();
 
                     // The radius shrinks by a sixth of the band width; with 7 colors, the seventh
                     // (white) half-disc lies inside InnerRadius.
-                    b -= (Radius - InnerRadius) / 6;
+                    stripeRadius -= (Radius - InnerRadius) / 6;
                 }
 
                 // Draw bottom of rainbow
